@@ -2618,6 +2618,15 @@ public partial class HeroController : MonoBehaviour {
 		return BodyRaycast(rayCastHit, layerMask, bodyRay, checkAngle);
 	}
 
+	/// <summary>
+	/// BodyHit that also gives the hit point; a miss gives x = -1000, which LerpOutOfWall tests.
+	/// </summary>
+	bool BodyHitWithHitPoint(LayerMask layerMask, Ray2D bodyRay, float rayDistance, bool drawRay, bool checkAngle, out Vector2 hitPoint) {
+		RaycastHit2D rayCastHit							= Physics2D.Raycast(bodyRay.origin,bodyRay.direction, rayDistance, layerMask);
+		hitPoint										= (bool)rayCastHit ? rayCastHit.point : new Vector2(-1000.0f, -1000.0f);
+		
+		return BodyRaycast(rayCastHit, layerMask, bodyRay, checkAngle);
+	}
 
 
 
