@@ -43,6 +43,10 @@ public class LetterBehaviour : MonoBehaviour {
 	}
 
 	void FixedUpdate() {
+		// the flags the hero sets: a lifted or just thrown letter has its colliders off
+		foreach (Collider2D letterCollider in GetComponents<Collider2D>()) {
+			letterCollider.enabled	= enableColliders && !letterLifted && !letterThrownNoColliders;
+		}
 		if (push && thisRigisbody2D) {
 			thisRigisbody2D.AddForce(new Vector2(pushForce * pushDirection, 0.0f));
 			push					= false;
