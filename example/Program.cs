@@ -4,8 +4,13 @@ using System;
 
 public static class Program {
 
-	public static void Main() {
+	public static void Main(string[] args) {
 		Level.Load();
+		// optional: the hero's start x, then "tutorial" for a scramble tutorial not yet shown
+		if (args.Length > 0) {
+			Level.hero.transform.position				= new UnityEngine.Vector3(float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture), 0.0f, 0.0f);
+			Menu.wordScramblerTutButtonTextShownDone	= args.Length < 2 || args[1] != "tutorial";
+		}
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] words		= line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
