@@ -76,7 +76,7 @@ public static class Level {
 
 	public static string Describe() {
 		Vector3 position						= hero.transform.position;
-		Vector2 velocity						= hero.thisRigidBody.velocity;
+		Vector2 velocity						= hero.GetComponent<Rigidbody2D>().velocity;
 		List<string> flags						= new List<string>();
 		foreach (string flagName in flagNames) {
 			FieldInfo field						= typeof(HeroController).GetField(flagName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);

@@ -259,16 +259,17 @@ namespace UnityEngine {
 			}
 			Dictionary<long, Pair> before = pairs;
 			pairs = now;
+			// exits first: a collider swapped for another in one frame leaves the object inside
+			foreach (KeyValuePair<long, Pair> kv in before) {
+				if (now.ContainsKey(kv.Key)) continue;
+				if (kv.Value.trigger) Trigger(kv.Value, "OnTriggerExit2D");
+				else Collide(kv.Value, "OnCollisionExit2D");
+			}
 			foreach (KeyValuePair<long, Pair> kv in now) {
 				bool stay = before.ContainsKey(kv.Key);
 				Pair pr = kv.Value;
 				if (pr.trigger) Trigger(pr, stay ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 				else Collide(pr, stay ? "OnCollisionStay2D" : "OnCollisionEnter2D");
-			}
-			foreach (KeyValuePair<long, Pair> kv in before) {
-				if (now.ContainsKey(kv.Key)) continue;
-				if (kv.Value.trigger) Trigger(kv.Value, "OnTriggerExit2D");
-				else Collide(kv.Value, "OnCollisionExit2D");
 			}
 		}
 
