@@ -152,6 +152,10 @@ public static class Level {
 		Box("floor_far", "ground", groundLayer, 24.0f, 130.0f, 0.0f, 2.0f);
 		Box("wall", "wall", groundLayer, -7.0f, -6.0f, 8.0f, 8.0f);
 		letter									= AddLetter("a", 11.0f, 0.5f).transform;
+		Transform brightness					= new GameObject("brightness_points").transform;
+		brightness.gameObject.tag				= "brightness_points";
+		Child(brightness, "brightness_dark", 3.0f, 0.0f);
+		Child(brightness, "brightness_light", 9.0f, 0.0f);
 		Box("moving_ground", "moving_ground", groundLayer, 28.0f, 31.0f, 0.5f, 0.5f).AddComponent<Mover>();
 		Trigger("ladder", "ladder", 40.0f, 3.0f, 1.0f, 6.0f).AddComponent<LadderSetup>().grippSide	= -1;
 		Trigger("ladder_top", "ladder_top", 40.0f, 6.0f, 1.0f, 0.6f);
@@ -288,7 +292,7 @@ public static class Level {
 	/// <summary>
 	/// A letter in its wrapper (the parent it is carried in), its centre at x, y.
 	/// </summary>
-	static Letter AddLetter(string character, float x, float y) {
+	public static Letter AddLetter(string character, float x, float y) {
 		GameObject wrapper						= new GameObject("letter_" + character);
 		wrapper.transform.position				= new Vector3(x, y, 0.0f);
 		Transform letterTransform				= Child(wrapper.transform, character, x, y);

@@ -4005,10 +4005,10 @@ public partial class HeroController : MonoBehaviour {
 	public void BrakeHeroSpeed(float groundBreakSpeed, float airBrakeSpeed) {
 		Vector3 tempVelocity				= thisRigidBody.velocity;
 		// In the air this brakes the inputs and removes airBrakeSpeed per second from x velocity,
-		// which can carry a leftward velocity further negative.
+		// toward zero from either side.
 		if (!heroIsgrounded) {
 			BreakAllHorizontalSpeeds(groundBreakSpeed,airBrakeSpeed);
-			tempVelocity.x					-= Time.deltaTime * airBrakeSpeed;
+			tempVelocity.x					-= Mathf.Clamp(tempVelocity.x, -Time.deltaTime * airBrakeSpeed, Time.deltaTime * airBrakeSpeed);
 			thisRigidBody.velocity			= tempVelocity;
 			animator.SetFloat("WalkRunIndex",horizontalInput/groundBreakSpeed);
 		} else {
