@@ -168,4 +168,107 @@ public class CinematicTests : IDisposable {
 		Level.Run(1);
 		Assert.False(H.gameObject.activeSelf || H.enabled);
 	}
+
+	[Fact]
+	public void LeapOfFaithStopsOnEachLetterAndEndsOnGround() {
+		Transform[] letters					= new Transform[3];
+		for (int i = 0; i < 3; i++) {
+			Letter letter					= Level.AddLetter("l" + i, 76.5f + i, 3.0f);
+			letter.gameObject.tag			= "moving_letter";
+			letter.gameObject.AddComponent<Animator>();
+			letter.GetComponent<Rigidbody2D>().isKinematic	= true;
+			letters[i]						= letter.transform.parent;
+		}
+		H.transform.position				= new Vector3(74.0f, 3.5f, 0.0f);
+		Level.Run(20);
+		H.ConfigureLeapOfFaith(letters);
+		Level.Run(30);
+		Assert.True(P.x == 76.5f && H.thisRigidBody.isKinematic && H.transform.parent.name == "l0");
+		Assert.True(letters[0].GetChild(0).GetComponent<Animator>().GetBool("lof_idle"));
+		Assert.True(GameObject.Find("special_music").GetComponent<AudioSource>().isPlaying);
+		Level.Run(30, "Horizontal=1");
+		Assert.Equal(76.5f, P.x);
+		Level.Run(1, "Jump");
+		Level.Run(60);
+		Assert.True(P.x == 77.5f && H.transform.parent.name == "l1" && H.thisRigidBody.isKinematic);
+		Level.Run(1, "Jump");
+		Level.Run(90);
+		Assert.True(P.x > 79.0f && P.y < 0.01f && !H.animator.GetBool("leap_of_faith"));
+	}
+
+	[Fact]
+	public void FearIntoxicatesStopsScramblingAndDisplayUseAndGoldenLightEndsIt() {
+		H.transform.position				= new Vector3(95.0f, 0.0f, 0.0f);
+		Level.Run(10);
+		Level.Run(1, "Scramble");
+		new GameObject("display").AddComponent<Display>();
+		HeroController.heroIsUsingDisplay	= true;
+		H.InitiateIntoxicationByFear(false);
+		Level.Run(1);
+		Assert.True(H.isIntoxicated && World.heroIsIntoxicated && H.stinging);
+		Assert.False(HeroController.heroIsScrambling || HeroController.heroIsUsingDisplay);
+		MainCamera camera					= Camera.main.GetComponent<MainCamera>();
+		camera.stingEffect					= true;
+		WordCraft.goldenLights.Add(new Bounds(new Vector3(95.0f, 1.0f, 0.0f), new Vector3(2.0f, 4.0f, 0.0f)));
+		Level.Run(1);
+		Assert.False(H.isIntoxicated || World.heroIsIntoxicated || camera.stingEffect);
+	}
+
+	[Fact]
+	public void CaveFadesFollowStingGoldenLightAndDeath() {
+		Menu.chapterNumber					= 2;
+		H.InitiateIntoxicationByFear(true);
+		Level.Run(1);
+		Assert.Equal(new bool[] { false, true, false, false }, Ambient.fadeVolumeIn);
+		Assert.False(Menu.musicVolumeUp);
+		WordCraft.goldenLights.Add(new Bounds(new Vector3(0.0f, 1.0f, 0.0f), new Vector3(2.0f, 4.0f, 0.0f)));
+		Level.Run(1);
+		Assert.Equal(new bool[] { true, false, false, false }, Ambient.fadeVolumeIn);
+		WordCraft.goldenLights.Clear();
+		Level.Run(1);
+		Assert.True(Menu.musicVolumeUp && !Ambient.fadeVolumeIn[0]);
+
+		H.InitiateIntoxicationByFear(false);
+		AudioVolumes ambient				= Ambient;
+		H.BulletKill();
+		Level.Run(200);
+		Assert.True(ambient.fadeVolumeIn[1]);
+		Level.Run(60);
+		Assert.False(ambient.fadeVolumeIn[1]);
+	}
+
+	[Fact]
+	public void FearAndHateFightFadesAndEndsAfterTwoKills() {
+		HeroController.fearAndHateFightStarted	= true;
+		H.InitiateIntoxicationByFear(false);
+		Level.Run(1);
+		Assert.Equal(new bool[] { false, false, true, false }, Ambient.fadeVolumeIn);
+		H.EndStingEffect();
+		Level.Run(1);
+		Assert.Equal(new bool[] { true, false, false, false }, Ambient.fadeVolumeIn);
+		HeroController.hateAndFearKillCount	= 2;
+		Level.Run(1);
+		AudioVolumes ambient				= Ambient;
+		Assert.Equal(new bool[] { false, false, false, true }, ambient.fadeVolumeIn);
+		Assert.False(HeroController.fearAndHateFightStarted);
+		Level.Run(61);
+		Assert.True(ambient.destroyOnCero && !ambient.fadeVolumeIn[3] && Ambient != ambient);
+	}
+
+	[Fact]
+	public void BrightnessAndHeroLightBlendBetweenTheBrightnessPoints() {
+		SpriteRenderer tinted				= new GameObject("tinted").AddComponent<SpriteRenderer>();
+		World.worldRenderers				= new SpriteRenderer[] { tinted };
+		Level.Run(1);
+		Assert.True(tinted.color.r == 0.3f && H.heroLight.enabled && H.heroLight.intensity == 2.0f);
+		H.transform.position				= new Vector3(2.5f, 0.0f, 0.0f);
+		Level.Run(28, "Horizontal=1");
+		float blend							= (P.x - 3.0f) / 6.0f;
+		Assert.InRange(blend, 0.4f, 0.6f);
+		Assert.Equal(blend, World.renderBrightness, 4);
+		Assert.Equal(blend, tinted.color.r, 4);
+		Assert.Equal(2.0f * (1.0f - blend), H.heroLight.intensity, 4);
+		Level.Run(30, "Horizontal=1");
+		Assert.True(tinted.color.r == 1.0f && !H.heroLight.enabled);
+	}
 }
