@@ -999,6 +999,11 @@ public partial class HeroController : MonoBehaviour {
 
 					if (groundTransform) {
 						GetSoundMaterial (groundTransform.GetComponent<SoundMaterial> ());
+						// Down on a ledge top, facing its edge, climbs down to its hang point; here,
+						// as CheckIfGroundMoves clears groundTransform on static ground.
+						if (heroComplete && !blockMovent && groundTag == "cliff_hanger" && HeroIsFacingCliff() && Input.GetAxis(verticalAxeString) < hangDownInput) {
+							StartClimbDown();
+						}
 					}
 
 					// Grounded resets the coyote timer; airborne lets GroundingJumpTimer keep
@@ -3395,14 +3400,13 @@ public partial class HeroController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any swing direction above -1 gives a positive x; only a joint velocity of -1 or less selects
-	/// the negative branch.
+	/// A swing faster than 1 either way throws the hero that way; a slower one keeps an x of 1.
 	/// </summary>
 	Vector2 MinGetOutOfRopeForce(float swingDirection) {
 		Vector2 minForce							= new Vector2(1.0f, minJumpOutOfRopeForce.y);
-		if (swingDirection > -1) {
+		if (swingDirection > 1) {
 			minForce.x 								= minJumpOutOfRopeForce.x;
-		} else if (swingDirection < 1) {
+		} else if (swingDirection < -1) {
 			minForce.x 								= -minJumpOutOfRopeForce.x;
 		}
 		return minForce;
@@ -3732,6 +3736,7 @@ public partial class HeroController : MonoBehaviour {
 		Vector2 jumpOverHit								= new Vector2(thisTransform.position.x + distance * direction, heroHead.position.y + 5.0f);
 		jumpOverLepPosition								= myClasses.Rays.RayHitPoint(jumpOverHit, new Vector3(jumpOverHit.x, -1.0f, 0.0f), 10.0f, jumpOverLayerMask, true);
 		animator.SetBool("jump_over", true);
+		jumpOver										= true;
 	}
 
 	void JumpOver() {
@@ -3893,6 +3898,7 @@ public partial class HeroController : MonoBehaviour {
 		animator.SetTrigger("climb_down");
 		animator.SetBool("climbing_down",true);
 		cliffHanger						= groundTransform;
+		climbingDown					= true;
 	}
 
 	void ClimbDown() {
