@@ -195,7 +195,7 @@ public static class Level {
 			foot.offset							= new Vector2(0.0f, 0.36f);
 		}
 		BoxCollider2D bodyCollider				= heroObject.AddComponent<BoxCollider2D>();
-		bodyCollider.size						= new Vector2(0.9f, 1.3f);
+		bodyCollider.size						= new Vector2(0.7f, 1.3f);
 		bodyCollider.offset						= new Vector2(0.0f, 1.3f);
 		for (int i = 0; i < 3; i++) {
 			heroObject.AddComponent<AudioSource>();

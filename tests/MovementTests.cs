@@ -188,7 +188,7 @@ public class MovementTests {
 		Assert.False(Hero.facingRight);
 		Hero.GetFeet();
 		Assert.True(World.headBodyAndFeet);
-		Assert.Equal(new Vector2(0.9f, 1.3f), body.size);
+		Assert.Equal(new Vector2(0.7f, 1.3f), body.size);
 		Hero.GetBody();
 		Assert.Equal(new Vector2(0.86f, 1.05f), body.size);
 		SpriteRenderer ink						= GameObject.Find("ink").GetComponent<SpriteRenderer>();
