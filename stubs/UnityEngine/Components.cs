@@ -10,7 +10,6 @@ namespace UnityEngine {
 		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		readonly HashSet<string> triggers = new HashSet<string>();
 		readonly List<(string parameter, object value, float delay, Action action)> events = new List<(string, object, float, Action)>();
-		public float speed = 1f;
 
 		// when parameter is set to value (any value for a trigger: pass null), call action after delay seconds
 		public void OnParameter(string parameter, object value, float delay, Action action) {
@@ -53,23 +52,18 @@ namespace UnityEngine {
 	}
 
 	public class AudioClip : Object {
-		public float length { get; private set; }
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) {
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? lengthSamples / (float)frequency : 0f };
+			return new AudioClip { name = name };
 		}
 	}
 
 	// holds what is set; no sound is made
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f, time;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; time = 0f; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour { }
@@ -90,12 +84,10 @@ namespace UnityEngine {
 	}
 
 	public class Light : Behaviour {
-		public float intensity = 1f, range = 10f;
-		public Color color = Color.white;
+		public float intensity = 1f;
 	}
 
 	public class Camera : Behaviour {
-		public float orthographicSize = 5f;
 		// the first enabled camera on an active object tagged MainCamera
 		public static Camera main {
 			get {
@@ -108,9 +100,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum ParticleSystemSimulationSpace { Local, World }
+	public enum ParticleSystemSimulationSpace { Local }
 
-	// Emit records particles so a run can count them; nothing is drawn or simulated.
+	// Emit records where particles start so a run can check them; nothing is drawn or simulated.
 	public class ParticleSystem : Component {
 		public struct MinMaxCurve {
 			public float constant;
@@ -122,37 +114,25 @@ namespace UnityEngine {
 			public MinMaxCurve rate { get => system.emissionRate; set => system.emissionRate = value; }
 		}
 		public struct EmitParams {
-			internal bool hasPosition, hasLifetime;
+			internal bool hasPosition;
 			Vector3 pos;
-			float life;
 			public Vector3 position { get => pos; set { pos = value; hasPosition = true; } }
-			public float startLifetime { get => life; set { life = value; hasLifetime = true; } }
-			public Vector3 velocity { get; set; }
+			public float startLifetime { get; set; }
 		}
 
 		bool emissionEnabled = true;
 		MinMaxCurve emissionRate = new MinMaxCurve(10f);
-		readonly List<(Vector3 position, float lifetime, double born)> particles = new List<(Vector3, float, double)>();
 		readonly List<Vector3> positions = new List<Vector3>();
 
 		public ParticleSystemSimulationSpace simulationSpace = ParticleSystemSimulationSpace.Local;
 		public bool playOnAwake = true;
-		public float startLifetime = 5f;
-		public bool isPlaying { get; private set; }
 		public EmissionModule emission => new EmissionModule { system = this };
 		public IReadOnlyList<Vector3> emittedPositions => positions;
-		public int particleCount => particles.FindAll(p => Time.now - p.born < p.lifetime).Count;
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { particles.Clear(); }
-		public void Emit(int count) { Emit(new EmitParams(), count); }
+		public void Play() { }
 		public void Emit(EmitParams p, int count) {
 			Vector3 at = p.hasPosition ? p.position : transform.position;
-			for (int i = 0; i < count; i++) {
-				particles.Add((at, p.hasLifetime ? p.startLifetime : startLifetime, Time.now));
-				positions.Add(at);
-			}
+			for (int i = 0; i < count; i++) positions.Add(at);
 		}
 	}
 }

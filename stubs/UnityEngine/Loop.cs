@@ -187,7 +187,6 @@ namespace UnityEngine {
 		public static float time => (float)now;
 		public static float deltaTime => timeScale / 60f;
 		public static float fixedDeltaTime => timeScale / 60f;
-		public static float unscaledDeltaTime => 1f / 60f;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { now += deltaTime; frameCount++; }
 		internal static void Reset() { now = 0.0; timeScale = 1f; frameCount = 0; }
@@ -214,8 +213,6 @@ namespace UnityEngine {
 		public static bool GetButtonUp(string name) => up.Contains(name);
 		public static bool GetKey(KeyCode key) => held.Contains(Key(key));
 		public static bool GetKeyDown(KeyCode key) => down.Contains(Key(key));
-		public static bool GetKeyUp(KeyCode key) => up.Contains(Key(key));
-		public static bool anyKey => held.Count > 0;
 		public static bool anyKeyDown => down.Count > 0;
 
 		internal static void BeginFrame() {
@@ -229,8 +226,6 @@ namespace UnityEngine {
 	// Sprites for files Resources/<path>.png beside the program.
 	public static class Resources {
 		static readonly Dictionary<string, Sprite> loaded = new Dictionary<string, Sprite>();
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type) {
 			if (!type.IsAssignableFrom(typeof(Sprite))) return null;
 			if (loaded.TryGetValue(path, out Sprite s)) return s;

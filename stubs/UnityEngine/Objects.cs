@@ -29,7 +29,6 @@ namespace UnityEngine {
 			if (!Host.inFrame && delay <= 0f) Host.DestroyNow(obj);
 			else Host.pendingDestroys.Add((obj, Time.now + delay));
 		}
-		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 
 		public static T FindObjectOfType<T>() where T : Object {
 			T[] all = FindObjectsOfType<T>();
@@ -53,9 +52,7 @@ namespace UnityEngine {
 		public string tag { get; set; } = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
-		public GameObject gameObject => this;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform();
@@ -71,7 +68,6 @@ namespace UnityEngine {
 			// coroutines stop on deactivation
 			if (!value) Host.coroutines.RemoveAll(c => { if (c.owner.transform.IsUnder(transform)) c.done = true; return c.done; });
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type) {
@@ -96,19 +92,19 @@ namespace UnityEngine {
 				if (c is T t) list.Add(t);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>(bool includeInactive = false) {
+		public T GetComponentInChildren<T>() {
 			List<T> list = new List<T>();
-			Collect(this, list, includeInactive, true);
+			Collect(this, list, true);
 			return list.Count > 0 ? list[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
+		public T[] GetComponentsInChildren<T>() {
 			List<T> list = new List<T>();
-			Collect(this, list, includeInactive, false);
+			Collect(this, list, false);
 			return list.ToArray();
 		}
-		// self first, then children depth-first
-		static void Collect<T>(GameObject g, List<T> into, bool inactive, bool first) {
-			if (!inactive && !g.activeInHierarchy) return;
+		// active ones only: self first, then children depth-first
+		static void Collect<T>(GameObject g, List<T> into, bool first) {
+			if (!g.activeInHierarchy) return;
 			foreach (Component c in g.components) {
 				if (c is T t) {
 					into.Add(t);
@@ -116,19 +112,17 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Transform child in g.transform.children) {
-				Collect(child.gameObject, into, inactive, first);
+				Collect(child.gameObject, into, first);
 				if (first && into.Count > 0) return;
 			}
 		}
 
 		// reaches private, protected and public methods by name on every MonoBehaviour here
-		public void SendMessage(string methodName) { Send(methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Send(methodName, value, true); }
-		void Send(string methodName, object value, bool hasValue) {
+		public void SendMessage(string methodName) {
 			if (!activeInHierarchy) return;
 			bool any = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb && mb) any |= Host.Call(mb, methodName, value, hasValue);
+				if (c is MonoBehaviour mb && mb) any |= Host.Call(mb, methodName, null, false);
 			if (!any) Console.Error.WriteLine("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -149,20 +143,15 @@ namespace UnityEngine {
 		internal GameObject go;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
+		public string tag => go.tag;
 		public override string name { get => go.name; set => go.name = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 	}
 
 	public class Behaviour : Component {
 		public bool enabled { get; set; } = true;
-		public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -178,27 +167,16 @@ namespace UnityEngine {
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine c in Host.coroutines)
-				if (c.owner == this && c.root == routine) c.done = true;
-		}
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in Host.coroutines)
-				if (c.owner == this) c.done = true;
-		}
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForEndOfFrame { }
+	public sealed class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, endOfFrame;
 		internal double wakeAt;
@@ -207,7 +185,6 @@ namespace UnityEngine {
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator root) {
 			this.owner = owner;
-			this.root = root;
 			stack.Push(root);
 		}
 
@@ -247,13 +224,12 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Vector3 localPos, localScl = Vector3.one, localEuler;
 		Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			if (ReferenceEquals(p, parentT)) return;
 			Vector3 wp = position, ws = lossyScale, we = eulerAngles;
@@ -287,11 +263,7 @@ namespace UnityEngine {
 			set => localEuler = parentT == null ? value : value - parentT.eulerAngles;
 		}
 		public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-		public Quaternion localRotation { get => Quaternion.Euler(localEuler); set => localEuler = value.eulerAngles; }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
-		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		// direct child by name; "a/b" walks down
@@ -304,6 +276,5 @@ namespace UnityEngine {
 			return t;
 		}
 		public Transform FindChild(string n) => Find(n);
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 }

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum ForceMode2D { Force, Impulse }
-
 	// Axis-aligned boxes only: rotation is ignored, circles use their bounding box.
 	public class Collider2D : Behaviour {
 		public bool isTrigger;
@@ -45,18 +43,9 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public bool isKinematic, fixedAngle;
-		public float gravityScale = 1f, drag, angularDrag = 0.05f, mass = 1f, angularVelocity;
-		internal Vector2 force, impulse;
-		public bool freezeRotation { get => fixedAngle; set => fixedAngle = value; }
-		public Vector2 position {
-			get => transform.position;
-			set => transform.position = new Vector3(value.x, value.y, transform.position.z);
-		}
+		public float gravityScale = 1f, drag, angularDrag = 0.05f, mass = 1f;
+		internal Vector2 force;
 		public void AddForce(Vector2 f) { force += f; }
-		public void AddForce(Vector2 f, ForceMode2D mode) {
-			if (mode == ForceMode2D.Impulse) impulse += f;
-			else force += f;
-		}
 	}
 
 	public struct Ray2D {
@@ -64,13 +53,11 @@ namespace UnityEngine {
 		public Ray2D(Vector2 origin, Vector2 direction) { o = origin; d = direction.normalized; }
 		public Vector2 origin { get => o; set => o = value; }
 		public Vector2 direction { get => d; set => d = value.normalized; }
-		public Vector2 GetPoint(float distance) => o + d * distance;
 	}
 
 	public struct RaycastHit2D {
 		public Vector2 point { get; set; }
 		public Vector2 normal { get; set; }
-		public float distance { get; set; }
 		public Collider2D collider { get; internal set; }
 		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 		// the body's transform when the collider has one
@@ -85,32 +72,22 @@ namespace UnityEngine {
 	}
 
 	public struct ContactPoint2D {
-		public Vector2 point, normal;
-		public Collider2D collider, otherCollider;
+		public Vector2 point;
 	}
 
 	public class Collision2D {
-		internal Collider2D other, own;
+		internal Collider2D other;
 		internal ContactPoint2D[] points;
-		internal Vector2 relative;
 		public Collider2D collider => other;
-		public Collider2D otherCollider => own;
-		public Rigidbody2D rigidbody => other.attachedRigidbody;
-		public Rigidbody2D otherRigidbody => own.attachedRigidbody;
-		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : other.gameObject;
-		public Transform transform => gameObject.transform;
 		public ContactPoint2D[] contacts => points;
-		public Vector2 relativeVelocity => relative;
 	}
 
 	public static class Physics2D {
-		public const int AllLayers = -1, DefaultRaycastLayers = -5, IgnoreRaycastLayer = 4;
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		static readonly bool[] ignored = new bool[32 * 32];
 		const float Eps = 1e-4f, TouchTolerance = 0.02f;
 
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { ignored[a * 32 + b] = ignored[b * 32 + a] = ignore; }
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignored[a * 32 + b];
+		public static void IgnoreLayerCollision(int a, int b, bool ignore) { ignored[a * 32 + b] = ignored[b * 32 + a] = ignore; }
 		static bool Ignored(Collider2D a, Collider2D b) => ignored[a.gameObject.layer * 32 + b.gameObject.layer];
 
 		internal static void Reset() {
@@ -130,7 +107,7 @@ namespace UnityEngine {
 		}
 
 		// Nearest hit; triggers count; a ray starting inside a box hits it at distance 0.
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = AllLayers) {
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			RaycastHit2D best = new RaycastHit2D();
 			Vector2 d = direction.normalized;
 			if (d.sqrMagnitude == 0f) return best;
@@ -139,7 +116,7 @@ namespace UnityEngine {
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				if (!Slab(c.bounds, origin, d, out float t, out Vector2 n) || t > distance || t >= bestT) continue;
 				bestT = t;
-				best = new RaycastHit2D { collider = c, point = origin + d * t, normal = n, distance = t };
+				best = new RaycastHit2D { collider = c, point = origin + d * t, normal = n };
 			}
 			return best;
 		}
@@ -186,11 +163,11 @@ namespace UnityEngine {
 			foreach (Rigidbody2D b in bodies) {
 				if (!b.isKinematic) {
 					float m = Math.Max(b.mass, 1e-4f);
-					b.velocity += (gravity * b.gravityScale + b.force / m) * dt + b.impulse / m;
+					b.velocity += (gravity * b.gravityScale + b.force / m) * dt;
 					b.velocity *= 1f / (1f + b.drag * dt);
 					Move(b, cols, dt);
 				}
-				b.force = b.impulse = Vector2.zero;
+				b.force = Vector2.zero;
 			}
 			SendMessages(cols);
 		}
@@ -254,7 +231,7 @@ namespace UnityEngine {
 					Bounds p = a.bounds, q = o.bounds;
 					Overlap(p, q, out float ox, out float oy);
 					bool hit = trigger ? ox > 0f && oy > 0f : (ox >= -TouchTolerance && oy > 0f) || (oy >= -TouchTolerance && ox > 0f);
-					if (hit) now[key] = new Pair { a = a, b = o, trigger = trigger, contacts = trigger ? null : Contacts(p, q, ox, oy, a, o) };
+					if (hit) now[key] = new Pair { a = a, b = o, trigger = trigger, contacts = trigger ? null : Contacts(p, q, ox, oy) };
 				}
 			}
 			Dictionary<long, Pair> before = pairs;
@@ -273,43 +250,30 @@ namespace UnityEngine {
 			}
 		}
 
-		// two points at the ends of the touching face, normals pointing from q toward p
-		static ContactPoint2D[] Contacts(Bounds p, Bounds q, float ox, float oy, Collider2D a, Collider2D o) {
-			Vector2 p1, p2, n;
+		// two points at the ends of the touching face
+		static ContactPoint2D[] Contacts(Bounds p, Bounds q, float ox, float oy) {
+			Vector2 p1, p2;
 			if (ox >= oy) {
-				bool above = p.center.y > q.center.y;
-				float y = above ? (p.min.y + q.max.y) * 0.5f : (p.max.y + q.min.y) * 0.5f;
+				float y = p.center.y > q.center.y ? (p.min.y + q.max.y) * 0.5f : (p.max.y + q.min.y) * 0.5f;
 				float x1 = Math.Max(p.min.x, q.min.x), x2 = Math.Min(p.max.x, q.max.x);
 				p1 = new Vector2(x1, y);
 				p2 = new Vector2(x2, y);
-				n = new Vector2(0f, above ? 1f : -1f);
 			} else {
-				bool right = p.center.x > q.center.x;
-				float x = right ? (p.min.x + q.max.x) * 0.5f : (p.max.x + q.min.x) * 0.5f;
+				float x = p.center.x > q.center.x ? (p.min.x + q.max.x) * 0.5f : (p.max.x + q.min.x) * 0.5f;
 				float y1 = Math.Max(p.min.y, q.min.y), y2 = Math.Min(p.max.y, q.max.y);
 				p1 = new Vector2(x, y1);
 				p2 = new Vector2(x, y2);
-				n = new Vector2(right ? 1f : -1f, 0f);
 			}
-			return new[] {
-				new ContactPoint2D { point = p1, normal = n, collider = o, otherCollider = a },
-				new ContactPoint2D { point = p2, normal = n, collider = o, otherCollider = a }
-			};
+			return new[] { new ContactPoint2D { point = p1 }, new ContactPoint2D { point = p2 } };
 		}
 
 		static void Collide(Pair pr, string message) {
-			Vector2 va = Velocity(pr.a), vb = Velocity(pr.b);
-			ContactPoint2D[] flipped = Array.ConvertAll(pr.contacts, c => new ContactPoint2D { point = c.point, normal = -c.normal, collider = pr.a, otherCollider = pr.b });
-			Send(pr.a, message, new Collision2D { own = pr.a, other = pr.b, points = pr.contacts, relative = vb - va });
-			Send(pr.b, message, new Collision2D { own = pr.b, other = pr.a, points = flipped, relative = va - vb });
+			Send(pr.a, message, new Collision2D { other = pr.b, points = pr.contacts });
+			Send(pr.b, message, new Collision2D { other = pr.a, points = (ContactPoint2D[])pr.contacts.Clone() });
 		}
 		static void Trigger(Pair pr, string message) {
 			Send(pr.a, message, pr.b);
 			Send(pr.b, message, pr.a);
-		}
-		static Vector2 Velocity(Collider2D c) {
-			Rigidbody2D b = c.attachedRigidbody;
-			return b != null ? b.velocity : Vector2.zero;
 		}
 		// to the collider's object and to its body's object
 		static void Send(Collider2D c, string message, object arg) {
