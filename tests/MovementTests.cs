@@ -129,7 +129,7 @@ public class MovementTests {
 		Level.Run(60, "Horizontal=1");
 		// footfalls every 0.3 s, the feet in turn
 		Assert.Equal(2, Prints("left").emittedPositions.Count);
-		Assert.Equal(1, Prints("right").emittedPositions.Count);
+		Assert.Single(Prints("right").emittedPositions);
 	}
 
 	[Fact]
@@ -152,7 +152,7 @@ public class MovementTests {
 		// none on ice
 		Place(18.0f, 0.0f);
 		Hero.checkGroundParticels(0);
-		Assert.Equal(1, Prints("right").emittedPositions.Count);
+		Assert.Single(Prints("right").emittedPositions);
 		Place(GameObject.Find("moving_ground").transform.position.x, 0.5f);
 		Hero.checkGroundParticels(0);
 		Assert.Equal(2, Prints("right").emittedPositions.Count);
