@@ -33,9 +33,6 @@ public class LetterBehaviour : MonoBehaviour {
 	public float				pushForce;
 	public float				overEdgePushForce;
 
-	public string				destroyEffect;
-	public Object				destroyedBy;
-
 	void Awake() {
 		thisTransform				= transform;
 		thisRigisbody2D				= GetComponent<Rigidbody2D>();
@@ -73,8 +70,6 @@ public class LetterBehaviour : MonoBehaviour {
 	}
 
 	public void DestroyLetter(float delay, string effect, Object destroyer) {
-		destroyEffect				= effect;
-		destroyedBy					= destroyer;
 		Destroy(gameObject, delay);
 	}
 
