@@ -30,15 +30,13 @@ public static class World {
 	//brightness
 	public static float							mainBrightness;
 	public static SpriteRenderer[]				worldRenderers;
-	public static Color							renderColor			= Color.white;
 	public static float							renderBrightness	= 1.0f;
 
 	/// <summary>
-	/// Tints every world renderer with color and keeps color and brightness for renderers that
-	/// read them.
+	/// Tints every world renderer with color and keeps the brightness for renderers that
+	/// read it.
 	/// </summary>
 	public static void ChangeRenderColor(Color color, float brightness) {
-		renderColor								= color;
 		renderBrightness						= brightness;
 		if (worldRenderers != null) {
 			foreach (SpriteRenderer worldRenderer in worldRenderers) {
