@@ -486,7 +486,7 @@ public partial class HeroController : MonoBehaviour {
 		pushingInGasSpeed					= 5.0f;
 		pullDistance						= 0.65f;
 		climbingSpeed						= 3.7f;
-		iceSpeed 							= 1.5f;
+		iceSpeed 							= 90.0f;
 		verticalJumpForce					= 1620.0f;
 		marioJumpForce						= new Vector2(5.0f, 1010.0f);
 		hoppForce							= 3000.0f;
@@ -3178,8 +3178,11 @@ public partial class HeroController : MonoBehaviour {
 	}
 
 	public void ExitLadder() {
-		ExitLadderToTheLeft();
-		ExitLadderToTheRight();
+		if (!WallsExist(-1)) {
+			ExitLadderToTheLeft();
+		} else {
+			ExitLadderToTheRight();
+		}
 	}
 
 	/// <summary>
@@ -3202,7 +3205,7 @@ public partial class HeroController : MonoBehaviour {
 			heroVelocity									= new Vector2 (heroSprites.localScale.x * runningSpeed, VerticalMovement ());
 		} else if (groundTag == "ice") {
 			if (MyInput.HorizontalInput() && !FacingCollisions(heroVelocity.x)) {
-				heroVelocity								= new Vector2(Mathf.Clamp(heroVelocity.x + thisHorizontalInput * iceSpeed, -maxSpeed, maxSpeed), VerticalMovement());				
+				heroVelocity								= new Vector2(Mathf.Clamp(heroVelocity.x + thisHorizontalInput * iceSpeed * Time.deltaTime, -maxSpeed, maxSpeed), VerticalMovement());				
 			} else {
 				CeroOutHorizontalSpeed(iceBrakeIndex);
 				heroVelocity.y								= VerticalMovement();
@@ -4016,7 +4019,7 @@ public partial class HeroController : MonoBehaviour {
 			BreakAllHorizontalSpeeds(groundBreakSpeed,airBrakeSpeed);
 			tempVelocity.x					-= Mathf.Clamp(tempVelocity.x, -Time.deltaTime * airBrakeSpeed, Time.deltaTime * airBrakeSpeed);
 			thisRigidBody.velocity			= tempVelocity;
-			animator.SetFloat("WalkRunIndex",horizontalInput/groundBreakSpeed);
+			animator.SetFloat("WalkRunIndex",groundBreakSpeed != 0.0f ? horizontalInput/groundBreakSpeed : 0.0f);
 		} else {
 			CeroOutHorizontalMovement(true);
 		}

@@ -99,7 +99,7 @@ public class MovementTests {
 	public void Job4IceBuildsSpeedAndSlides() {
 		Load();
 		Place(18.0f, 0.0f);
-		// input 0.25 after one frame, times iceSpeed 1.5
+		// input 0.25 after one frame, times iceSpeed 90 per second
 		Level.Run(1, "Horizontal=1");
 		Assert.Equal(0.375f, Velocity.x, 3);
 		Level.Run(10, "Horizontal=1");
