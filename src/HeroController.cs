@@ -2343,17 +2343,17 @@ public partial class HeroController : MonoBehaviour {
 		// Probes 1.5 units above the head level, in the facing direction given by the sprite's x
 		// scale.
 		Vector2 rayOrigin								= new Vector2(thisTransform.position.x, thisTransform.position.y + 1.5f + heroHalfHeight);
-		Ray2D ray2D										= new Ray2D(rayOrigin, (Vector2)(new Vector3(heroSprites.localScale.x, 0.0f, 0.0f)));
+		Ray2D ray2D										= new Ray2D(rayOrigin, new Vector2(heroSprites.localScale.x, 0.0f));
 		RaycastHit2D rayCastHit							= Physics2D.Raycast(ray2D.origin,ray2D.direction, distance, letterLayer);
-		return (bool)rayCastHit;
+		return rayCastHit;
 	}
 
 	public bool LetterHit() {
 		float distance 									= 2.5f;
 		Vector2 rayOrigin								= new Vector2(thisTransform.position.x, thisTransform.position.y + heroHalfHeight); 
-		Ray2D ray2D										= new Ray2D(rayOrigin, (Vector2)(new Vector3(heroSprites.localScale.x, 0.0f, 0.0f)));
+		Ray2D ray2D										= new Ray2D(rayOrigin, new Vector2(heroSprites.localScale.x, 0.0f));
 		RaycastHit2D rayCastHit							= Physics2D.Raycast(ray2D.origin,ray2D.direction, distance, letterLayer);
-		return (bool)rayCastHit;
+		return rayCastHit;
 	}
 
 	void LoosenRopeLetterAndKillInputs() {
@@ -2520,14 +2520,10 @@ public partial class HeroController : MonoBehaviour {
 	/// lift state for the ray's layer; a miss on the letter layer clears the touched letter.
 	/// </summary>
 	bool BodyRaycast(RaycastHit2D rayCastHit, LayerMask layerMask,Ray2D bodyRay, bool checkAngle) {
-		bool resultState								= (bool)rayCastHit;
-		if ((bool)rayCastHit && TransformIgnoresHit(rayCastHit.transform.tag)) {
+		bool resultState								= rayCastHit;
+		if (rayCastHit && TransformIgnoresHit(rayCastHit.transform.tag)) {
 			resultState									= false;
 		} else {
-			if ((bool)rayCastHit && checkAngle) {
-				float	dotResult						= Vector3.Dot(bodyRay.direction, rayCastHit.normal);
-			}
-
 			if (layerMask == jumpOverLayerMask) {
 				if (resultState) {
 					jumpOverTag							= rayCastHit.transform.tag;
@@ -2628,7 +2624,7 @@ public partial class HeroController : MonoBehaviour {
 	/// </summary>
 	bool BodyHitWithHitPoint(LayerMask layerMask, Ray2D bodyRay, float rayDistance, bool drawRay, bool checkAngle, out Vector2 hitPoint) {
 		RaycastHit2D rayCastHit							= Physics2D.Raycast(bodyRay.origin,bodyRay.direction, rayDistance, layerMask);
-		hitPoint										= (bool)rayCastHit ? rayCastHit.point : new Vector2(-1000.0f, -1000.0f);
+		hitPoint										= rayCastHit ? rayCastHit.point : new Vector2(-1000.0f, -1000.0f);
 		
 		return BodyRaycast(rayCastHit, layerMask, bodyRay, checkAngle);
 	}
@@ -3173,7 +3169,7 @@ public partial class HeroController : MonoBehaviour {
 	
 	public void ExitLadderToTheRight() {
 		if (climbLadder && !WallsExist(1)) {
-			GetOutOfLadder((float)maxSpeed);
+			GetOutOfLadder(maxSpeed);
 		}
 	}
 
@@ -3436,7 +3432,6 @@ public partial class HeroController : MonoBehaviour {
 			jumpHorizontalSpeed						= 0;
 			if ((MyInput.JumpKeyDown() && !pullLetter && !throwing) || forceJump) {
 				if (ropeGrabbed) {
-					float angle						= 6;
 					float theDirection				= jointBelow.position.x - allRopeJoints[0].position.x;
 					if (!forceJump) {
 						jumpForce					= MinGetOutOfRopeForce (jointBelowRigidBody.velocity.x);
