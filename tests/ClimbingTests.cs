@@ -19,7 +19,6 @@ public class ClimbingTests {
 		Assert.Equal(y, position.y, 2);
 	}
 
-	// job 6
 	[Fact]
 	public void WalksIntoTheLadderClimbsToItsTopAndJumpsOffSideways() {
 		LoadAt(37.0f);
@@ -61,7 +60,6 @@ public class ClimbingTests {
 		Level.Run(60);
 	}
 
-	// job 9
 	[Fact]
 	public void GrabsTheRopeSwingsItAndJumpsOffToTheSideOfTheSwing() {
 		GrabRope();
@@ -125,7 +123,6 @@ public class ClimbingTests {
 		Assert.True(hero.ropeGrabbed);
 	}
 
-	// job 10
 	[Fact]
 	public void RunsAtTheJumpOverBlockIsLiftedOnItAndWalksOn() {
 		LoadAt(57.0f);
@@ -150,7 +147,6 @@ public class ClimbingTests {
 		AssertAt(69.55f, 1.45f);
 	}
 
-	// job 11
 	[Fact]
 	public void HangsOnTheLedgeClimbsOverAndClimbsBackDown() {
 		JumpToTheLedge();

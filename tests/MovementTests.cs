@@ -23,7 +23,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job2RunWalkBrakeAndTurn() {
+	public void RunWalkBrakeAndTurn() {
 		Load();
 		Level.Run(30, "Horizontal=1", "Walk=1");
 		Assert.Equal(6.5f, Velocity.x, 2);
@@ -53,7 +53,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job3JumpSteerAndLand() {
+	public void JumpSteerAndLand() {
 		Load();
 		Level.Run(10, "Jump");
 		Assert.False(Hero.isHeroOnGround());
@@ -96,7 +96,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job4IceBuildsSpeedAndSlides() {
+	public void IceBuildsSpeedAndSlides() {
 		Load();
 		Place(18.0f, 0.0f);
 		// input 0.25 after one frame, times iceSpeed 90 per second
@@ -112,7 +112,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job5MovingGroundCarriesTheHero() {
+	public void MovingGroundCarriesTheHero() {
 		Load();
 		Place(29.5f, 0.5f);
 		Assert.Equal(GameObject.Find("moving_ground").transform, Hero.transform.parent);
@@ -124,7 +124,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job16WalkingLeavesFootprints() {
+	public void WalkingLeavesFootprints() {
 		Load();
 		Level.Run(60, "Horizontal=1");
 		// footfalls every 0.3 s, the feet in turn
@@ -160,7 +160,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job17ButtonPromptFollowsTheDevice() {
+	public void ButtonPromptFollowsTheDevice() {
 		Load();
 		SpriteRenderer prompt					= Hero.buttonXTransform.GetComponent<SpriteRenderer>();
 		Level.Run(1, "Return");
@@ -172,7 +172,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job18BodyFormsSwitch() {
+	public void BodyFormsSwitch() {
 		Load();
 		World.completeHero						= false;
 		World.bodyAndHead						= true;
@@ -199,7 +199,7 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Job23QueriesAnswerByStateAndLevel() {
+	public void QueriesAnswerByStateAndLevel() {
 		Load();
 		Level.Run(80, "Horizontal=1");
 		Assert.True(Hero.isHeroOnGround());

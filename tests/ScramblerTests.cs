@@ -30,7 +30,7 @@ public class ScramblerTests {
 	}
 
 	[Fact]
-	public void Job14ScrambleAtAWordPassesTheRearrangedWordOrCancels() {
+	public void ScrambleAtAWordPassesTheRearrangedWordOrCancels() {
 		AtTheWord(true);
 		Assert.True(PromptOn());
 		int uses = TypomanAchievement.worldScramblerUses;
@@ -110,7 +110,7 @@ public class ScramblerTests {
 	}
 
 	[Fact]
-	public void Job15TouchingTheSevenLetterWordRunsTheTutorial() {
+	public void TouchingTheSevenLetterWordRunsTheTutorial() {
 		AtTheWord(false);
 		Assert.True(HeroController.showingScrambleTutorial);
 		Assert.True(Level.hero.thisRigidBody.isKinematic);
