@@ -3239,7 +3239,6 @@ public partial class HeroController : MonoBehaviour {
 		// mid-range values are smoothed as three parts old and one part new.
 		if (Mathf.Abs (animator.GetFloat ("WalkRunIndex") - velocityFactoreAbs) > 0.05f || velocityFactoreAbs > 0.9f || velocityFactoreAbs < 0.1f) {
 			if (velocityFactoreAbs < 0.9f && velocityFactoreAbs > 0.1f) {
-				float tempV															= animator.GetFloat ("WalkRunIndex");
 				velocityFactoreAbs													= (animator.GetFloat ("WalkRunIndex") * 3 + velocityFactoreAbs) / 4;
 			}
 			animator.SetFloat ("WalkRunIndex", velocityFactoreAbs);
