@@ -108,7 +108,7 @@ public class DeathTests {
 
 	[Fact]
 	public void TheSpikesGroupIsIgnoredInsideAWhiteBubbleOtherHazardsAreNot() {
-		HeroController hero				= Hero(0.0f, 0.0f);
+		Hero(0.0f, 0.0f);
 		WordCraft.whiteBubbles.Add(new Bounds(Vector3.zero, new Vector3(10.0f, 10.0f, 1.0f)));
 		try {
 			Level.Run(1);
